@@ -2,9 +2,7 @@ using System;
 using System.Net;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 using System.Linq;
 using System.Xml.Linq;
 
