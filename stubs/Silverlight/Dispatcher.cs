@@ -26,14 +26,17 @@ namespace System.Windows.Threading
 
         public override void OperationStarted()
         {
-            Interlocked.Increment(ref operations);
+            lock (queue)
+            {
+                operations++;
+            }
         }
 
         public override void OperationCompleted()
         {
             lock (queue)
             {
-                Interlocked.Decrement(ref operations);
+                operations--;
                 Monitor.Pulse(queue);
             }
         }
