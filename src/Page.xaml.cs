@@ -43,9 +43,11 @@ namespace SilverlightGridWithTwitter
                     // earlier press.
                     client.DownloadStringCompleted -= client_DownloadStringCompleted;
                     client.DownloadStringCompleted += client_DownloadStringCompleted;
-                    // A press while a download is running is dropped, not queued. The page index
-                    // is not reset here, so a new keyword starts on whatever page is current.
-                    if (!client.IsBusy) client.DownloadStringAsync(new Uri(String.Format(urlFormat, Uri.EscapeDataString(TextBox1.Text), pageSize, currentPageIndex)));
+                    // A press while a download is running is dropped, not queued.
+                    if (client.IsBusy) return;
+                    currentPageIndex = 1;
+                    Newer.Visibility = Visibility.Collapsed;
+                    client.DownloadStringAsync(new Uri(String.Format(urlFormat, Uri.EscapeDataString(TextBox1.Text), pageSize, currentPageIndex)));
                 }
                 else
                 {
@@ -61,6 +63,7 @@ namespace SilverlightGridWithTwitter
         /// </summary>
         void client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
+            string result = e.Result;
             // Show the grid. Collapsed by default.
             RadGridView1.Visibility = Pager.Visibility = Visibility.Visible;
             // Set before parsing, so the label shows the new page number even if parsing then
@@ -71,7 +74,7 @@ namespace SilverlightGridWithTwitter
             // Select from the incoming xml
             RadGridView1.ItemsSource = XDocument
                 // Parse the string of xml as an XDocument object
-                .Parse(e.Result)
+                .Parse(result)
                 // Select descendent elements, using our namespace object with the element name
                 .Descendants(atomNamespace + "entry")
                 // Convert the xml element to our entry object
@@ -100,6 +103,7 @@ namespace SilverlightGridWithTwitter
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            if (client.IsBusy) return;
             if (sender == Newer)
             {
                 if (currentPageIndex >= 2) currentPageIndex--;
@@ -111,9 +115,7 @@ namespace SilverlightGridWithTwitter
             if (currentPageIndex > 1) Newer.Visibility = System.Windows.Visibility.Visible;
             else Newer.Visibility = System.Windows.Visibility.Collapsed;
 
-            // If a download is already running the index still changes, but that page is not
-            // fetched until the next click.
-            if (!client.IsBusy) client.DownloadStringAsync(new Uri(String.Format(urlFormat, Uri.EscapeDataString(TextBox1.Text), pageSize, currentPageIndex)));
+            client.DownloadStringAsync(new Uri(String.Format(urlFormat, Uri.EscapeDataString(TextBox1.Text), pageSize, currentPageIndex)));
         }
     }
 }

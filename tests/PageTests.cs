@@ -142,6 +142,7 @@ namespace SilverlightGridWithTwitter.Tests
 
             Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight 2 Application An exception occurred", error.ToString());
             Assert.Contains("Page.client_DownloadStringCompleted", error.ToString());
+            Assert.False(Shown("Pager"));
         }
     }
 }
