@@ -70,7 +70,7 @@ namespace SilverlightGridWithTwitter
             // throws.
             PageInfo.Text = String.Format("Page {0}", currentPageIndex);
             // Create a namespace (aka. plain old .NET namespace)
-            XNamespace atomNamespace = (XNamespace)"http://www.w3.org/2005/Atom";
+            XNamespace atomNamespace = "http://www.w3.org/2005/Atom";
             // Select from the incoming xml
             RadGridView1.ItemsSource = XDocument
                 // Parse the string of xml as an XDocument object
